@@ -560,6 +560,7 @@ namespace MivoVel
                 if (i < pictureBoxs.Length)
                 {
                     pictureBoxs[i].Location = ButtonMap[i]._Loc;
+                    pictureBoxs[i].Image = GetButtonImage(ButtonMap[i]._Type);
                     pictureBoxs[i].Visible = buttonState[i];
                 }
                 if (buttonState[i])

@@ -233,5 +233,28 @@ namespace MivoVel.Tests
             Assert.DoesNotContain("Bootloader mode requested", Text("txtInfo"));
             WaitFor("lblSMKitVersion", "SELNEZO Conversion Kit with Firmware V5.28");
         }
+
+        [Fact]
+        public void ButtonTestShowsPressedButtonsOnWheel()
+        {
+            Plug("2011", "0450", 10);
+            Start();
+            WaitFor("lblFanatecWheel", "Formula V2");
+            Get<CheckBox>("cbButtonTest").Checked = true;
+            var first = Get<PictureBox>("pb_but1");
+            var eleventh = Get<PictureBox>("pb_but11");
+
+            Change("buttons", "0,10");
+            WaitFor("lblButtons", "Button pressed 0\nButton pressed 10\n");
+            Assert.True(first.Visible && eleventh.Visible);
+            Assert.NotNull(first.Image);
+            Assert.NotNull(eleventh.Image);
+            Assert.Equal(new Point(295, 210), first.Location);
+            Assert.Equal(new Point(251, 155), eleventh.Location);
+
+            Change("buttons", "");
+            WaitFor("lblButtons", "");
+            Assert.False(first.Visible || eleventh.Visible);
+        }
     }
 }
