@@ -196,10 +196,13 @@ namespace MivoVel.Tests
             Assert.True(Get<Control>("btnFirmwareShow").Visible);
         }
 
-        [Fact]
-        public void FlashesKitThroughItsBootloader()
+        [Theory]
+        [InlineData("0E03", "0528", "Kit received 00 00 DE FA CE", "V5.28")]
+        [InlineData("0005", "0528", "Kit received FF 00 DE FA CE", "V5.28")]
+        [InlineData("0E03", "0339", "Kit received 00 DE FA CE", "V3.39")]
+        public void FlashesKitThroughItsBootloader(string pid, string version, string command, string firmware)
         {
-            Plug("0E03", "0528", 0);
+            Plug(pid, version, 0);
             Start();
             Assert.True(Pump(() => Get<Control>("btnFirmwareShow").Visible));
             Get<System.Windows.Forms.Button>("btnFirmwareShow").PerformClick();
@@ -214,9 +217,10 @@ namespace MivoVel.Tests
             Assert.Contains("End - Write finished", info);
             Assert.Contains("Firmware update completed successfully.", info);
             Assert.Equal(4, Get<ProgressBar>("progressBar").Maximum);
+            Assert.Contains(command, output.ToString());
             Assert.Contains("Bootloader on COM5 received page 0x001800", output.ToString());
             Assert.Contains("mode=hid", File.ReadAllText(kitFile));
-            WaitFor("lblSMKitVersion", "SELNEZO Conversion Kit with Firmware V5.28");
+            WaitFor("lblSMKitVersion", "SELNEZO Conversion Kit with Firmware " + firmware);
         }
 
         [Fact]
