@@ -36,11 +36,18 @@ namespace Stubs
         internal static SimulatedKit Read()
         {
             var path = Environment.GetEnvironmentVariable("KIT_STUB");
-            if (string.IsNullOrEmpty(path) || !File.Exists(path))
+            string[] lines;
+            try
+            {
+                lines = File.ReadAllLines(path);
+            }
+            catch (Exception e) when (e is IOException || e is ArgumentException)
+            {
                 return null;
+            }
             return new SimulatedKit
             {
-                keys = File.ReadAllLines(path).Where(l => l.Contains('='))
+                keys = lines.Where(l => l.Contains('='))
                     .ToDictionary(l => l.Substring(0, l.IndexOf('=')).Trim(), l => l.Substring(l.IndexOf('=') + 1).Trim())
             };
         }
