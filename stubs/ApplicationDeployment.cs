@@ -1,6 +1,5 @@
 // Stand-in for System.Deployment's ApplicationDeployment (ClickOnce; Mono's System.Deployment is
 // empty). A build run from its folder is not network-deployed.
-using System;
 
 namespace System.Deployment.Application
 {
