@@ -670,6 +670,7 @@ namespace MivoVel
                         ThisKit.HID.WriteFeatureData(outputData);
                     }
                 }
+                ThisKit.HID.Dispose();
                 // Setup creates a fresh Wheel and Kit and searches for the kit again.
                 ThisWheel = null;
                 pb_Wheel.Image = Resources.SELNEZO_NoWheel;
@@ -780,7 +781,8 @@ namespace MivoVel
                 // flashed over the serial port.
                 if (isBootloaderDetected)
                 {
-                    ThisKit.Status = _Connection_Status.Ready_to_Bootloader;
+                    if (ThisKit.Status == _Connection_Status.NeverConnected)
+                        ThisKit.Status = _Connection_Status.Ready_to_Bootloader;
                     return;
                 }
                 // Product IDs are tried in a fixed order: productId, then productId2, then
@@ -923,6 +925,7 @@ namespace MivoVel
             buffer[1] = 0xde;
             buffer[2] = 0xfa;
             buffer[3] = 0xad;
+            report.ReportId = USBreportID;
             report.Data = buffer;
             ThisKit.HID.WriteReport(report);
         }
@@ -1011,6 +1014,7 @@ namespace MivoVel
 
                     // Add the event registration so we can receive info about what
                     // the system is doing
+                    Ds30Events.Ds30Event -= Ds30LoaderEventHandler;
                     Ds30Events.Ds30Event += Ds30LoaderEventHandler;
 
                     Ds30Loader.Initialize(processPath, 0, ref result);
@@ -1049,6 +1053,11 @@ namespace MivoVel
                                 MessageBox.Show("Unknown device, write aborted.", "", MessageBoxButtons.OK,
                                     MessageBoxIcon.Exclamation);
                                 Cursor = Cursors.Default;
+                                timer1.Start();
+                                _isFlash = false;
+                                btnFlash.Enabled = true;
+                                btnRefresh.Enabled = true;
+                                btnReset.Enabled = true;
                                 return;
                             }
 
@@ -1077,6 +1086,11 @@ namespace MivoVel
                                 MessageBox.Show("Parse of hex file failed, write aborted.", "", MessageBoxButtons.OK,
                                     MessageBoxIcon.Exclamation);
                                 Cursor = Cursors.Default;
+                                timer1.Start();
+                                _isFlash = false;
+                                btnFlash.Enabled = true;
+                                btnRefresh.Enabled = true;
+                                btnReset.Enabled = true;
                                 return;
                             }
 
@@ -1120,9 +1134,9 @@ namespace MivoVel
                     {
                         AddInfoText("Not in bootloader, cannot flash.", 1);
                     }
-                    timer1.Start();
-                    _isFlash = false;
                 }
+                timer1.Start();
+                _isFlash = false;
                 btnFlash.Enabled = true;
                 btnRefresh.Enabled = true;
                 btnReset.Enabled = true;
@@ -1152,7 +1166,8 @@ namespace MivoVel
             var v = int.Parse(deviceId, System.Globalization.NumberStyles.AllowHexSpecifier);
             var stringToCheck = @"USB\VID_" + v.ToString("X4") + @"&PID_" + a.ToString("X4");
             var moSerch = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_PnPEntity");
-            foreach (var o in moSerch.Get())
+            var moCollection = moSerch.Get();
+            foreach (var o in moCollection)
             {
                 var mo = (ManagementObject)o;
                 // Contains is used because PNPDeviceID continues past the VID/PID with an instance
@@ -1165,6 +1180,7 @@ namespace MivoVel
                     Port = mo["Caption"].ToString();
                 }
             }
+            moCollection.Dispose();
             moSerch.Dispose();
             return _isInBootloader;
         }

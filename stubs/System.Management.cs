@@ -17,11 +17,11 @@ namespace System.Management
             query = queryString;
         }
 
-        public List<ManagementObject> Get()
+        public ManagementObjectCollection Get()
         {
             if (query != "SELECT * FROM Win32_PnPEntity")
                 throw new NotSupportedException(query);
-            var entities = new List<ManagementObject>();
+            var entities = new ManagementObjectCollection();
             var kit = SimulatedKit.Read();
             if (kit != null && kit.Mode == "bootloader")
                 entities.Add(new ManagementObject(@"USB\VID_04D8&PID_E79B\1", kit.Port));
@@ -30,6 +30,16 @@ namespace System.Management
             return entities;
         }
 
+        public void Dispose()
+        {
+        }
+    }
+
+    /// <summary>
+    /// The query's results; the simulated entities hold nothing to release.
+    /// </summary>
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable
+    {
         public void Dispose()
         {
         }

@@ -239,6 +239,60 @@ namespace MivoVel.Tests
         }
 
         [Fact]
+        public void FailedFlashLeavesKitFollowed()
+        {
+            // The kit is unplugged as Flash is clicked, so no bootloader appears.
+            Plug("0E03", "0528", 0);
+            Start();
+            Assert.True(Pump(() => Get<Control>("btnFirmwareShow").Visible));
+            Get<System.Windows.Forms.Button>("btnFirmwareShow").PerformClick();
+            File.Delete(kitFile);
+            Get<System.Windows.Forms.Button>("btnFlash").PerformClick();
+            Assert.True(Get<Control>("btnFlash").Enabled);
+            WaitFor("lblSMKitVersion", NoKit);
+
+            // A damaged firmware file is refused before anything is written.
+            Plug("0E03", "0528", 0, "mode=bootloader");
+            WaitFor("lblSMKitVersion", "SELNEZO Bootloader found");
+            var hex = AppDomain.CurrentDomain.BaseDirectory + "Firmware/SELNEZO528.hex";
+            var good = File.ReadAllText(hex);
+            File.WriteAllText(hex, "damaged");
+            try
+            {
+                Assert.True(AnswerMessageBox(Get<System.Windows.Forms.Button>("btnFlash").PerformClick));
+            }
+            finally
+            {
+                File.WriteAllText(hex, good);
+            }
+            Assert.DoesNotContain("Hex file validated.", Text("txtInfo"));
+            Assert.True(Get<Control>("btnFlash").Enabled && Get<Control>("btnRefresh").Enabled);
+            Change("mode", "hid");
+            WaitFor("lblSMKitVersion", "SELNEZO Conversion Kit with Firmware V5.28");
+        }
+
+        /// <summary>
+        /// Runs the action, closing the message box it shows; true if it showed one.
+        /// </summary>
+        private bool AnswerMessageBox(Action action)
+        {
+            var shown = false;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                {
+                    shown = true;
+                    box.Close();
+                }
+            };
+            timer.Start();
+            action();
+            timer.Dispose();
+            return shown;
+        }
+
+        [Fact]
         public void ButtonTestShowsPressedButtonsOnWheel()
         {
             Plug("2011", "0450", 10);
