@@ -46,7 +46,7 @@ namespace MivoVel
             this.btnDebugMode = new System.Windows.Forms.Button();
             this.btnFirmwareShow = new System.Windows.Forms.Button();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
-            this.bntTestDisplay = new System.Windows.Forms.Button();
+            this.btnTestDisplay = new System.Windows.Forms.Button();
             this.btnCloseFirmware = new System.Windows.Forms.Button();
             this.pb_but19 = new System.Windows.Forms.PictureBox();
             this.pb_but18 = new System.Windows.Forms.PictureBox();
@@ -209,15 +209,15 @@ namespace MivoVel
             this.timer1.Enabled = true;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             // 
-            // bntTestDisplay
+            // btnTestDisplay
             // 
-            this.bntTestDisplay.Location = new System.Drawing.Point(338, 47);
-            this.bntTestDisplay.Name = "bntTestDisplay";
-            this.bntTestDisplay.Size = new System.Drawing.Size(75, 37);
-            this.bntTestDisplay.TabIndex = 18;
-            this.bntTestDisplay.Text = "Test Wheel";
-            this.bntTestDisplay.UseVisualStyleBackColor = true;
-            this.bntTestDisplay.Click += new System.EventHandler(this.bntTestDisplay_Click);
+            this.btnTestDisplay.Location = new System.Drawing.Point(338, 47);
+            this.btnTestDisplay.Name = "btnTestDisplay";
+            this.btnTestDisplay.Size = new System.Drawing.Size(75, 37);
+            this.btnTestDisplay.TabIndex = 18;
+            this.btnTestDisplay.Text = "Test Wheel";
+            this.btnTestDisplay.UseVisualStyleBackColor = true;
+            this.btnTestDisplay.Click += new System.EventHandler(this.btnTestDisplay_Click);
             // 
             // btnCloseFirmware
             // 
@@ -649,7 +649,7 @@ namespace MivoVel
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.btnCloseFirmware);
             this.Controls.Add(this.pb_but1);
-            this.Controls.Add(this.bntTestDisplay);
+            this.Controls.Add(this.btnTestDisplay);
             this.Controls.Add(this.btnFirmwareShow);
             this.Controls.Add(this.pb_Wheel);
             this.Controls.Add(this.btnDebugMode);
@@ -712,7 +712,7 @@ namespace MivoVel
         private PictureBox pb_Wheel;
         private System.Windows.Forms.Button btnFirmwareShow;
         private Timer timer1;
-        private System.Windows.Forms.Button bntTestDisplay;
+        private System.Windows.Forms.Button btnTestDisplay;
         private PictureBox pb_but1;
         private System.Windows.Forms.Button btnCloseFirmware;
         private PictureBox pictureBox1;

@@ -169,7 +169,7 @@ namespace MivoVel
             InitialiseButtonPics();
             btnFirmwareShow.Visible = false;
             btnReset.Visible = false;
-            bntTestDisplay.Visible = false;
+            btnTestDisplay.Visible = false;
             cbButtonTest.Visible = false;
             btnRefresh.Visible = false;
 
@@ -379,12 +379,12 @@ namespace MivoVel
                         // fwvFanatecDriver.
                         if (ThisKit.Version < fwvFanatecDriver)
                         {
-                            bntTestDisplay.Visible = true;
+                            btnTestDisplay.Visible = true;
                             cbButtonTest.Visible = true;
                         }
                         else
                         {
-                            bntTestDisplay.Visible = false;
+                            btnTestDisplay.Visible = false;
                             cbButtonTest.Visible = false;
                         }
                         BlankDisplay();
@@ -397,13 +397,13 @@ namespace MivoVel
                         {
                             lblFanatecWheel.Text = "Wheel unavailable...";
                             lblWheelFirmware.Text = "Kit firmware lower than V4.10";
-                            bntTestDisplay.Visible = false;
+                            btnTestDisplay.Visible = false;
                         }
                         else
                         {
                             lblFanatecWheel.Text = string.Empty;
                             lblWheelFirmware.Text = string.Empty;
-                            bntTestDisplay.Visible = false;
+                            btnTestDisplay.Visible = false;
                         }
                     }
                     pb_Wheel.Image = ThisWheel.Image;
@@ -415,7 +415,7 @@ namespace MivoVel
                     lblFanatecWheel.Text = ThisWheel.Name;
                     lblWheelFirmware.Text = string.Empty;
                     pb_Wheel.Image = ThisWheel.Image;
-                    bntTestDisplay.Visible = false;
+                    btnTestDisplay.Visible = false;
                     cbButtonTest.Visible = false;
                     // After ID 7 is removed the wheel returns to NeverConnected, so the next tick
                     // queries the kit again. Any other removal waits in Currently_Disconnected.
@@ -1312,7 +1312,7 @@ namespace MivoVel
         /// LEDs and a display on a wheel other than ID 9 it lasts about 3.6 s: 10 paced writes take
         /// 1 s, the blink loop 2 s and the final hold 0.6 s.
         /// </summary>
-        private void bntTestDisplay_Click(object sender, EventArgs e)
+        private void btnTestDisplay_Click(object sender, EventArgs e)
         {
             if (ThisKit.HID != null)
             {

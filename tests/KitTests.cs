@@ -132,7 +132,7 @@ namespace MivoVel.Tests
             Start();
             WaitFor("lblFanatecWheel", name);
             WaitFor("lblWheelFirmware", firmware);
-            Assert.Equal(tests, Get<Control>("bntTestDisplay").Visible);
+            Assert.Equal(tests, Get<Control>("btnTestDisplay").Visible);
             Assert.Equal(tests, Get<Control>("cbButtonTest").Visible);
         }
 
@@ -174,7 +174,7 @@ namespace MivoVel.Tests
             WaitFor("lblFanatecWheel", "Formula V2");
 
             output.GetStringBuilder().Clear();
-            Get<System.Windows.Forms.Button>("bntTestDisplay").PerformClick();
+            Get<System.Windows.Forms.Button>("btnTestDisplay").PerformClick();
             var frames = output.ToString().Split('\n').Where(l => l.StartsWith("Kit received")).ToList();
             // Blank display; OLED text "(1)" with LEDs and rumble; LEDs stepped on; blank again.
             Assert.StartsWith("Kit received 00 06 20 20 20 00", frames.First());
