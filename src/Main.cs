@@ -1159,12 +1159,12 @@ namespace MivoVel
         {
             _isInBootloader = false;
             string productIdbl = "E79B";
-            string deviceId = "04D8";
+            string vendorIdbl = "04D8";
             // Parsing and reformatting as "X4" gives four uppercase hex digits, which yields
             // "USB\VID_04D8&PID_E79B".
-            var a = int.Parse(productIdbl, System.Globalization.NumberStyles.AllowHexSpecifier);
-            var v = int.Parse(deviceId, System.Globalization.NumberStyles.AllowHexSpecifier);
-            var stringToCheck = @"USB\VID_" + v.ToString("X4") + @"&PID_" + a.ToString("X4");
+            var pid = int.Parse(productIdbl, System.Globalization.NumberStyles.AllowHexSpecifier);
+            var vid = int.Parse(vendorIdbl, System.Globalization.NumberStyles.AllowHexSpecifier);
+            var stringToCheck = @"USB\VID_" + vid.ToString("X4") + @"&PID_" + pid.ToString("X4");
             var moSerch = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_PnPEntity");
             var moCollection = moSerch.Get();
             foreach (var o in moCollection)
