@@ -468,8 +468,8 @@ namespace MivoVel
                                 {
                                     ThisWheel.Firmware = report.Data[4];
                                 }
-                                var b = Convert.ToDouble(BitConverter.ToString(new[] { report.Data[2] }));
-                                fwKitVersion = report.Data[1] + (b) / 100;
+                                var minorVersion = Convert.ToDouble(BitConverter.ToString(new[] { report.Data[2] }));
+                                fwKitVersion = report.Data[1] + minorVersion / 100;
                                 // Wheel ID 0 means no wheel is attached. It sends the wheel state
                                 // machine to its disconnect branch on the next tick.
                                 if (ThisWheel.ID == 0)
@@ -1191,15 +1191,15 @@ namespace MivoVel
             {
                 // BeginInvoke posts to the UI thread without blocking the loader thread that
                 // raised the event.
-                ds30WriteingDelegate d = new ds30WriteingDelegate(Ds30LoaderEventHandler2);
+                ds30WriteingDelegate d = new ds30WriteingDelegate(ShowDs30LoaderEvent);
                 BeginInvoke(d, new object[] { obj, e });
             }
             else
             {
-                Ds30LoaderEventHandler2(obj, e);
+                ShowDs30LoaderEvent(obj, e);
             }
         }
-        private void Ds30LoaderEventHandler2(object obj, Ds30EventArgs e)
+        private void ShowDs30LoaderEvent(object obj, Ds30EventArgs e)
         {
             // Update the UI to indicate the status
             AddInfoText(e.Status + " - " + e.Message, 1);
