@@ -1276,10 +1276,10 @@ namespace MivoVel
             {
                 outputData[i] = 0;
             }
-            outputData[1] = Convert.ToByte("0x06", 16);
-            outputData[2] = Convert.ToByte("0x20", 16);
-            outputData[3] = Convert.ToByte("0x20", 16);
-            outputData[4] = Convert.ToByte("0x20", 16);
+            outputData[1] = 0x06;
+            outputData[2] = 0x20;
+            outputData[3] = 0x20;
+            outputData[4] = 0x20;
             WriteDataWithDelay(outputData);
         }
         /// <summary>
@@ -1293,10 +1293,10 @@ namespace MivoVel
             {
                 outputData[i] = 0;
             }
-            outputData[1] = Convert.ToByte("0x06", 16);
-            outputData[2] = Convert.ToByte("0x20", 16);
-            outputData[3] = Convert.ToByte("0x20", 16);
-            outputData[4] = Convert.ToByte("0x20", 16);
+            outputData[1] = 0x06;
+            outputData[2] = 0x20;
+            outputData[3] = 0x20;
+            outputData[4] = 0x20;
             WriteDataWithDelay(outputData);
 
             for (int i = 0; i <= 255; i++)
@@ -1322,10 +1322,10 @@ namespace MivoVel
                 {
                     outputData[i] = 0;
                 }
-                outputData[1] = Convert.ToByte("0x06", 16);
-                outputData[2] = Convert.ToByte("0x20", 16);
-                outputData[3] = Convert.ToByte("0x20", 16);
-                outputData[4] = Convert.ToByte("0x20", 16);
+                outputData[1] = 0x06;
+                outputData[2] = 0x20;
+                outputData[3] = 0x20;
+                outputData[4] = 0x20;
                 WriteDataWithDelay(outputData);
                 if (ThisWheel.Display != DisplayType.None)
                 {
@@ -1333,90 +1333,90 @@ namespace MivoVel
                     // sequence below.
                     if (ThisWheel.ID == 9)
                     {
-                        outputData[2] = Convert.ToByte("0x39", 16);
-                        outputData[3] = Convert.ToByte("0x06", 16);
-                        outputData[4] = Convert.ToByte("0x0F", 16);
+                        outputData[2] = 0x39;
+                        outputData[3] = 0x06;
+                        outputData[4] = 0x0F;
                         WriteDataWithDelay(outputData);
-                        outputData[3] = Convert.ToByte("0x5B", 16);
+                        outputData[3] = 0x5B;
                         WriteDataWithDelay(outputData);
-                        outputData[3] = Convert.ToByte("0x4F", 16);
+                        outputData[3] = 0x4F;
                         WriteDataWithDelay(outputData);
-                        outputData[3] = Convert.ToByte("0x66", 16);
+                        outputData[3] = 0x66;
                         WriteDataWithDelay(outputData);
-                        outputData[3] = Convert.ToByte("0x6D", 16);
+                        outputData[3] = 0x6D;
                         WriteDataWithDelay(outputData);
-                        outputData[3] = Convert.ToByte("0x7D", 16);
+                        outputData[3] = 0x7D;
                         WriteDataWithDelay(outputData);
-                        outputData[3] = Convert.ToByte("0x07", 16);
+                        outputData[3] = 0x07;
                         WriteDataWithDelay(outputData);
-                        outputData[3] = Convert.ToByte("0x7F", 16);
+                        outputData[3] = 0x7F;
                         WriteDataWithDelay(outputData);
                         for (int i = 0; i < 5; i++)
                         {
                             System.Threading.Thread.Sleep(100);
-                            outputData[3] = Convert.ToByte("0x00", 16);
+                            outputData[3] = 0x00;
                             WriteDataWithDelay(outputData);
                             System.Threading.Thread.Sleep(100);
-                            outputData[3] = Convert.ToByte("0x7F", 16);
+                            outputData[3] = 0x7F;
                             WriteDataWithDelay(outputData);
                         }
                     }
                     else if (ThisWheel.Display == DisplayType.OLED1)
                     {
-                        outputData[2] = Convert.ToByte("0x28", 16);
-                        outputData[3] = Convert.ToByte("0x31", 16);
-                        outputData[4] = Convert.ToByte("0x29", 16);
+                        outputData[2] = 0x28;
+                        outputData[3] = 0x31;
+                        outputData[4] = 0x29;
                     }
                     else
                     {
-                        outputData[2] = Convert.ToByte("0x5B", 16);
-                        outputData[3] = Convert.ToByte("0x31", 16);
-                        outputData[4] = Convert.ToByte("0x5D", 16);
+                        outputData[2] = 0x5B;
+                        outputData[3] = 0x31;
+                        outputData[4] = 0x5D;
                     }
                 }
                 if (ThisWheel.Leds)
                 {
-                    outputData[5] = Convert.ToByte("0x01", 16);
+                    outputData[5] = 0x01;
                 }
                 if (ThisWheel.Rumble)
                 {
-                    outputData[14] = Convert.ToByte("0xc8", 16);
-                    outputData[15] = Convert.ToByte("0xc8", 16);
+                    outputData[14] = 0xc8;
+                    outputData[15] = 0xc8;
                 }
                 WriteDataWithDelay(outputData);
                 // Bytes 6-13 are switched on one at a time while byte 3 changes with each step.
                 if (ThisWheel.Leds || ((ThisWheel.Display != DisplayType.None) && ThisWheel.ID != 9))
                 {
-                    outputData[6] = Convert.ToByte("0x01", 16);
+                    outputData[6] = 0x01;
                     WriteDataWithDelay(outputData);
-                    outputData[7] = Convert.ToByte("0x01", 16);
-                    outputData[3] = Convert.ToByte("0x32", 16);
+                    outputData[7] = 0x01;
+                    outputData[3] = 0x32;
                     WriteDataWithDelay(outputData);
-                    outputData[8] = Convert.ToByte("0x01", 16);
-                    outputData[3] = Convert.ToByte("0x33", 16);
+                    outputData[8] = 0x01;
+                    outputData[3] = 0x33;
                     WriteDataWithDelay(outputData);
-                    outputData[9] = Convert.ToByte("0x01", 16);
-                    outputData[3] = Convert.ToByte("0x34", 16);
+                    outputData[9] = 0x01;
+                    outputData[3] = 0x34;
                     WriteDataWithDelay(outputData);
-                    outputData[10] = Convert.ToByte("0x01", 16);
-                    outputData[3] = Convert.ToByte("0x35", 16);
+                    outputData[10] = 0x01;
+                    outputData[3] = 0x35;
                     WriteDataWithDelay(outputData);
-                    outputData[11] = Convert.ToByte("0x01", 16);
-                    outputData[3] = Convert.ToByte("0x36", 16);
+                    outputData[11] = 0x01;
+                    outputData[3] = 0x36;
                     WriteDataWithDelay(outputData);
-                    outputData[12] = Convert.ToByte("0x01", 16);
-                    outputData[3] = Convert.ToByte("0x37", 16);
+                    outputData[12] = 0x01;
+                    outputData[3] = 0x37;
                     WriteDataWithDelay(outputData);
-                    outputData[13] = Convert.ToByte("0x01", 16);
-                    outputData[3] = Convert.ToByte("0x38", 16);
+                    outputData[13] = 0x01;
+                    outputData[3] = 0x38;
                     WriteDataWithDelay(outputData);
                     for (int i = 0; i < 5; i++)
                     {
                         System.Threading.Thread.Sleep(100);
-                        outputData[3] = Convert.ToByte("0x20", 16);
+                        outputData[3] = 0x20;
                         WriteDataWithDelay(outputData);
                         System.Threading.Thread.Sleep(100);
-                        outputData[3] = Convert.ToByte("0x38", 16);
+                        outputData[3] = 0x38;
                         WriteDataWithDelay(outputData);
                     }
                 }
@@ -1431,10 +1431,10 @@ namespace MivoVel
                 {
                     outputData[i] = 0;
                 }
-                outputData[1] = Convert.ToByte("0x06", 16);
-                outputData[2] = Convert.ToByte("0x20", 16);
-                outputData[3] = Convert.ToByte("0x20", 16);
-                outputData[4] = Convert.ToByte("0x20", 16);
+                outputData[1] = 0x06;
+                outputData[2] = 0x20;
+                outputData[3] = 0x20;
+                outputData[4] = 0x20;
                 // The closing frame is sent without the 100 ms pause.
                 ThisKit.HID.Write(outputData);
             }
