@@ -421,7 +421,7 @@ namespace MivoVel
                     // queries the kit again. Any other removal waits in Currently_Disconnected.
                     if (RemovedWheelID == 7)
                     {
-                        ThisWheel.Status = _Connection_Status.NeverConnected; ;
+                        ThisWheel.Status = _Connection_Status.NeverConnected;
                     }
                     else
                     {
@@ -1061,8 +1061,7 @@ namespace MivoVel
                                 return;
                             }
 
-                            Ds30Hex hex = null;
-                            hex = new Ds30Hex(fname);
+                            var hex = new Ds30Hex(fname);
 
                             // The placement and size values match the custom values set in
                             // Setupds30Settings.
